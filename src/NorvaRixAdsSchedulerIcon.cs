@@ -17,7 +17,7 @@ public class NorvaRixAdsSchedulerIcon : MonoBehaviour {
         gameObject.transform.SetParent(GameObject.Find( "CanvasNorvarix").transform, false);
         gameObject.transform.localPosition = new Vector2(50, -50);
 
-        gameObject.GetComponent<Image>().sprite = NorvaRixAdIcon.sprite;
+        gameObject.GetComponent<Image>().sprite = NorvaRixAd.sprite;
 
         // A popup prefab assigned in the inspector wins; otherwise it is loaded from Resources.
         if (intersitial == null)
@@ -25,8 +25,8 @@ public class NorvaRixAdsSchedulerIcon : MonoBehaviour {
 
         // The popup is built hidden and reused, so the button listeners are added only once here.
         intersitialObj = Instantiate(intersitial);
-        intersitialObj.transform.Find("Panel/BodyPanel/Image").GetComponent<Image>().sprite = NorvaRixAdIcon.sprite;
-        intersitialObj.transform.Find("Panel/BodyPanel/Header/headerText").GetComponent<Text>().text = NorvaRixAdIcon.Name;
+        intersitialObj.transform.Find("Panel/BodyPanel/Image").GetComponent<Image>().sprite = NorvaRixAd.sprite;
+        intersitialObj.transform.Find("Panel/BodyPanel/Header/headerText").GetComponent<Text>().text = NorvaRixAd.Name;
 
         //check for ru language
         if (Application.systemLanguage == SystemLanguage.Russian)
@@ -43,17 +43,17 @@ public class NorvaRixAdsSchedulerIcon : MonoBehaviour {
     public void onClose()
     {
         intersitialObj.SetActive(false);
-        if (NorvaRixAdsIcon.Listener != null)
-            NorvaRixAdsIcon.Listener.onClose();
+        if (NorvaRixAds.Listener != null)
+            NorvaRixAds.Listener.onClose();
     }
 
     public void onDownload()
     {
-        if (NorvaRixAdsIcon.Listener != null)
-            NorvaRixAdsIcon.Listener.onClose();
+        if (NorvaRixAds.Listener != null)
+            NorvaRixAds.Listener.onClose();
         StartCoroutine(sendClick());
 
-        Application.OpenURL(NorvaRixAdIcon.GameURL);
+        Application.OpenURL(NorvaRixAd.GameURL);
         intersitialObj.SetActive(false);
     }
 
@@ -63,8 +63,8 @@ public class NorvaRixAdsSchedulerIcon : MonoBehaviour {
     public void onCallIntersitial()
     {
         intersitialObj.SetActive(true);
-        intersitialObj.transform.Find("Panel/BodyPanel/Image").GetComponent<Image>().sprite = NorvaRixAdIcon.sprite;
-        intersitialObj.transform.Find("Panel/BodyPanel/Header/headerText").GetComponent<Text>().text = NorvaRixAdIcon.Name;
+        intersitialObj.transform.Find("Panel/BodyPanel/Image").GetComponent<Image>().sprite = NorvaRixAd.sprite;
+        intersitialObj.transform.Find("Panel/BodyPanel/Header/headerText").GetComponent<Text>().text = NorvaRixAd.Name;
 
         //check for ru language
         if (Application.systemLanguage == SystemLanguage.Russian)
@@ -78,7 +78,7 @@ public class NorvaRixAdsSchedulerIcon : MonoBehaviour {
     /// </summary>
     IEnumerator sendClick()
     {
-        string str = "http://www.norvarix.me/api/startscreen/" + NorvaRixAdIcon.Key + "/click/";
+        string str = "http://www.norvarix.me/api/startscreen/" + NorvaRixAd.Key + "/click/";
 
         WWW www = new WWW(str);
         yield return www;
@@ -99,10 +99,10 @@ public class NorvaRixAdsSchedulerIcon : MonoBehaviour {
     /// </summary>
     void Update()
     {
-        if (NorvaRixAdIcon.sprite != null)
+        if (NorvaRixAd.sprite != null)
         {
             GetComponent<Button>().interactable = true;
-            GetComponent<Image>().sprite = NorvaRixAdIcon.sprite;
+            GetComponent<Image>().sprite = NorvaRixAd.sprite;
             // Start placed the icon at (50, -50) in local space; once loaded it moves to anchored
             // (-30, -30).
             GetComponent<RectTransform>().anchoredPosition = new Vector2(-30, -30);
