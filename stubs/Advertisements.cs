@@ -26,12 +26,11 @@ namespace UnityEngine.Advertisements
     {
         static readonly Dictionary<string, float> loadedAt = new Dictionary<string, float>();
         static string metaData = "";
-
-        public static bool isInitialized { get; private set; }
+        static bool initialized;
 
         public static void Initialize(string gameId, bool testMode = false)
         {
-            isInitialized = true;
+            initialized = true;
             Console.WriteLine("[Ads] initialized " + gameId);
         }
 
@@ -39,7 +38,7 @@ namespace UnityEngine.Advertisements
 
         public static void Load(string placementId)
         {
-            if (isInitialized) loadedAt[placementId] = Time.unscaledTime;
+            if (initialized) loadedAt[placementId] = Time.unscaledTime;
         }
 
         public static bool IsReady(string placementId) => loadedAt.TryGetValue(placementId, out float t) && Time.unscaledTime - t >= 1;

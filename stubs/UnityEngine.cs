@@ -215,8 +215,7 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture;
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = "sprite" + texture.width + "x" + texture.height };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = "sprite" + texture.width + "x" + texture.height };
     }
 
     public struct Rect
@@ -279,7 +278,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime, unscaledDeltaTime, time, unscaledTime, timeScale = 1;
+        public static float deltaTime, time, unscaledTime, timeScale = 1;
     }
 
     public static class Debug
@@ -407,7 +406,6 @@ namespace UnityEngine
 
         public static void Frame(float seconds)
         {
-            Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             Time.unscaledTime += seconds;
             Time.time += Time.deltaTime;
@@ -605,8 +603,5 @@ namespace UnityEngine.UI
         public override string State => (isOn ? "on" : "off") + (interactable ? "" : " disabled");
     }
 
-    public class InputField : MonoBehaviour
-    {
-        public string text = "";
-    }
+    public class InputField : MonoBehaviour { }
 }
