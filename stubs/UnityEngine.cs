@@ -53,7 +53,6 @@ namespace UnityEngine
             Host.roots.Add(this);
         }
 
-        public bool activeSelf => self;
         public bool activeInHierarchy => self && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
