@@ -217,10 +217,10 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = "sprite" + texture.width + "x" + texture.height };
     }
 
+    /// <summary>Only passed to Sprite.Create, which keeps the whole texture.</summary>
     public struct Rect
     {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public Rect(float x, float y, float width, float height) { }
     }
 
     public struct Vector2
