@@ -37,10 +37,11 @@ public class DialogAds : MonoBehaviour
         Invoke("StopTime", 0.5f);
     }
     /// <summary>
-    /// Closing restores timeScale even if StopTime already ran.
+    /// Closing restores timeScale even if StopTime already ran, and cancels it if it has not.
     /// </summary>
     public void CloseDial()
     {
+        CancelInvoke("StopTime");
         Time.timeScale = 1;
         GetComponent<Animator>().SetBool("show", false);
     }

@@ -62,6 +62,9 @@ public class NorvaRixAds : MonoBehaviour
             catch (System.NullReferenceException ex)
             {
                 Debug.Log(ex);
+                isLoaded = false;
+                if (listener != null)
+                    listener.onFail();
             }
         }
         else

@@ -161,6 +161,7 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Host.Run(this, routine);
         public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Time.time + time));
+        public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => i.by == this && i.method == methodName);
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -206,7 +206,7 @@ public class GameTests
     public void TheVideoNotLoadedAndNoAnswers()
     {
         string[] shows = Shows(Play("click ButtonStart\nwait 1\nclick ButtonCoins\nclick ButtonYes\nwait 1.5\nclick ButtonCoins\nclick ButtonYes\nshow\n"
-            + "wait 1\nclick ButtonNo\nshow\nclick ButtonNext\ndrive 65\nwait 1\nclick ButtonNo\nshow"));
+            + "wait 1\nclick ButtonNo\nshow\nclick ButtonNext\nclick ButtonAddGas\nclick ButtonNo\ndrive 65\nwait 1\nclick ButtonNo\nshow"));
         Assert.Contains("Canvas/Snackbox/Text \"Video is loading, please try again later\"", shows[0]);
         Assert.Contains("Canvas/DialogAds anim[]", shows[1]);
         Assert.StartsWith("SelectScreen", shows[1]);
