@@ -73,12 +73,12 @@ public class ButtonNext : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         SoundBar.Instance.PlayClick();
         StaticVar.mModeDial = "add_gas";
         // The missing fuel is shown as mm:ss, e.g. 130 missing gives 02:10.
-        int o = StaticVar.fullGas - StaticVar.currentGas;
-        int q = o % 60;
-        int w = (o / 60);
+        int missingGas = StaticVar.fullGas - StaticVar.currentGas;
+        int seconds = missingGas % 60;
+        int minutes = missingGas / 60;
 
         FindObjectOfType<DialogAds>().SetText(
          string.Format(Localizator.GetTextValue("ads_end_game"),
-         string.Format("{0:00}:{1:00}", w, q)));
+         string.Format("{0:00}:{1:00}", minutes, seconds)));
     }
 }

@@ -28,13 +28,13 @@ public class Gas : MonoBehaviour
         SoundBar.Instance.PlayClick();
         StaticVar.mModeDial = "end_game";
 
-        int o = StaticVar.fullGas-StaticVar.currentGas;
-        int q = o % 60;
-        int w = (o / 60);
+        int missingGas = StaticVar.fullGas - StaticVar.currentGas;
+        int seconds = missingGas % 60;
+        int minutes = missingGas / 60;
 
         FindObjectOfType<DialogAds>().SetText(
          string.Format( Localizator.GetTextValue("ads_end_game"), 
-         string.Format("{0:00}:{1:00}", w, q)));
+         string.Format("{0:00}:{1:00}", minutes, seconds)));
     }
     /// <summary>
     /// Fuel drops 10 per second only while the car moves. The loop exits once fuel reaches 0 or
