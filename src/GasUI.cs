@@ -9,7 +9,7 @@ public class GasUI : MonoBehaviour
 	{
 		DateTime date = DateTime.Now;
 		DateTime current = DateTime.Parse(PlayerPrefs.GetString("currentTime", date.ToString()));
-		TimeSpan timeSpan = TimeSpan.Parse(date.Subtract(current).ToString());
+		TimeSpan timeSpan = date.Subtract(current);
 		int seconds = (int)timeSpan.TotalSeconds;
 		StaticVar.currentGas += seconds;
 		if (StaticVar.currentGas < 0) StaticVar.currentGas = 0;
@@ -40,7 +40,7 @@ public class GasUI : MonoBehaviour
 		{
 			DateTime date = DateTime.Now;
 			DateTime current = DateTime.Parse(PlayerPrefs.GetString("currentTime", date.ToString()));
-			TimeSpan timeSpan = TimeSpan.Parse(date.Subtract(current).ToString());
+			TimeSpan timeSpan = date.Subtract(current);
 			int seconds = (int)timeSpan.TotalSeconds;
 			StaticVar.currentGas += seconds;
 			if (StaticVar.currentGas < 0) StaticVar.currentGas = 0;

@@ -7,10 +7,10 @@ public class Instruction : MonoBehaviour
 {
     private void Start()
     {
-        int c = PlayerPrefs.GetInt("instruction", 0);
-        if (c < 3)
+        int count = PlayerPrefs.GetInt("instruction", 0);
+        if (count < 3)
         {
-            PlayerPrefs.SetInt("instruction", c + 1);
+            PlayerPrefs.SetInt("instruction", count + 1);
         }
         else
         {

@@ -55,7 +55,7 @@ public class PersonolizedAdsCheck : MonoBehaviour
         }
         else
         {
-            PlayerPrefs.SetString(NonPersonKey, "0"); ;
+            PlayerPrefs.SetString(NonPersonKey, "0");
             ADS.Instance.RequestBanner();
             ADS.Instance.RequestInterstitial();
         }
