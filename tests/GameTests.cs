@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static Player;
 
-/// <summary>The jobs, played through the host's scenes, one test each, then the branches they rest on.</summary>
+/// <summary>What a player does, played through the host's scenes, one test each, then the branches it rests on.</summary>
 public class GameTests
 {
     const string ToGame = "click ButtonStart\nclick ButtonNext\n";
